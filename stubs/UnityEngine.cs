@@ -66,7 +66,6 @@ namespace UnityEngine {
 			get { return parent == null ? localPosition : parent.position + localPosition; }
 			set { localPosition = parent == null ? value : value - parent.position; }
 		}
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children [index]; }
 		public void SetParent (Transform p) {
 			parent?.children.Remove (this);
@@ -146,7 +145,7 @@ namespace UnityEngine {
 		}
 		// Runs frames for up to seconds of unscaled time, or until done says so; tells whether it did.
 		public static bool Run (float seconds, Func<bool> done = null) {
-			for (float t = 0; t < seconds; t += frameTime) {
+			for (int frames = (int)MathF.Round (seconds / frameTime); frames > 0; frames--) {
 				if (done != null && done ()) return true;
 				Frame ();
 			}
