@@ -132,12 +132,15 @@ public static class Scenes {
 	// front collider, then for the rear one.
 	public static void DriveInto (GameObject stop) {
 		GameObject.FindGameObjectWithTag ("Player").transform.position = stop.transform.position - new Vector3 (3, 0, 0);
-		stop.SendMessage ("OnTriggerEnter", GameObject.Find ("FrontCollider").GetComponent<Collider> ());
-		stop.SendMessage ("OnTriggerEnter", GameObject.Find ("RearCollider").GetComponent<Collider> ());
+		Trigger (stop, "OnTriggerEnter");
 	}
 	public static void DriveOff (GameObject stop) {
-		stop.SendMessage ("OnTriggerExit", GameObject.Find ("FrontCollider").GetComponent<Collider> ());
-		stop.SendMessage ("OnTriggerExit", GameObject.Find ("RearCollider").GetComponent<Collider> ());
+		Trigger (stop, "OnTriggerExit");
+	}
+	static void Trigger (GameObject stop, string message) {
+		foreach (string collider in new[] { "FrontCollider", "RearCollider" }) {
+			stop.SendMessage (message, GameObject.Find (collider).GetComponent<Collider> ());
+		}
 	}
 
 	// Starts the scene that is up and presses Continue on the objective dialog.

@@ -43,7 +43,7 @@ namespace UnityEngine {
 		// Calls the method on each of the object's behaviours that has it, as the engine does for
 		// its messages.
 		public void SendMessage (string methodName, object value = null) {
-			foreach (MonoBehaviour b in components.OfType<MonoBehaviour> ().ToList ()) Engine.Call (b, methodName, value);
+			foreach (MonoBehaviour b in behaviours.ToList ()) Engine.Call (b, methodName, value);
 		}
 		public static GameObject Find (string name) { return Engine.objects.FirstOrDefault (o => o.name == name && o.activeInHierarchy); }
 		public static GameObject FindGameObjectWithTag (string tag) { return Engine.objects.FirstOrDefault (o => o.tag == tag && o.activeInHierarchy); }
