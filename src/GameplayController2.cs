@@ -59,18 +59,10 @@ public class GameplayController2 : MonoBehaviour {
 		crashes = 0;
 
 		// Relies on the only active "objective" object being the one in the enabled level.
-		GameObject g = GameObject.FindGameObjectWithTag ("objective");
-		Objectives2 o = g.GetComponent<Objectives2> ();
+		Objectives2 o = GameObject.FindGameObjectWithTag ("objective").GetComponent<Objectives2> ();
 		// Slot 0 is left empty, so spot numbers start at 1. For 4 parking points the array has 5
 		// slots, 1 to 4 used.
-		int o1 = o.parking_array.Length + 1;
-		int o2 = o.pickPoint1Pass_array.Length;
-		int o3 = o.pickPoint2Pass_array.Length;
-		int o4 = o.pickPoint3Pass_array.Length;
-		int o5 = o.dropPoint1Pass_array.Length;
-		int o6 = o.dropPoint2Pass_array.Length;
-		int o7 = o.dropPoint3Pass_array.Length;
-		parking_spots = new GameObject[o1];
+		parking_spots = new GameObject[o.parking_array.Length + 1];
 		for (int i = 1; i < parking_spots.Length; i++) {
 			parking_spots [i] = o.parking_array [i - 1];
 			parking_spots [i].SetActive (false);
@@ -80,12 +72,12 @@ public class GameplayController2 : MonoBehaviour {
 		// range.
 		parking_spots [current_spot_number].SetActive (true);
 
-		pickPoint1Pass_spot = new GameObject[o2];
-		pickPoint2Pass_spot = new GameObject[o3];
-		pickPoint3Pass_spot = new GameObject[o4];
-		dropPoint1Pass_spot = new GameObject[o5];
-		dropPoint2Pass_spot = new GameObject[o6];
-		dropPoint3Pass_spot = new GameObject[o7];
+		pickPoint1Pass_spot = new GameObject[o.pickPoint1Pass_array.Length];
+		pickPoint2Pass_spot = new GameObject[o.pickPoint2Pass_array.Length];
+		pickPoint3Pass_spot = new GameObject[o.pickPoint3Pass_array.Length];
+		dropPoint1Pass_spot = new GameObject[o.dropPoint1Pass_array.Length];
+		dropPoint2Pass_spot = new GameObject[o.dropPoint2Pass_array.Length];
+		dropPoint3Pass_spot = new GameObject[o.dropPoint3Pass_array.Length];
 		for (int i = 0; i < pickPoint1Pass_spot.Length; i++) {
 			pickPoint1Pass_spot [i] = o.pickPoint1Pass_array [i];
 			// Group 1 waits visible and idle at its stop, kinematic so physics cannot move it
